@@ -12,12 +12,14 @@ namespace Draveza.ClassLib
         private static string ChanelId { get; set; }
         private static string Namespace { get; set; }
         private static string TemplateName { get; set; }
-        public static void SetConfigration(string AccessKey, string ChanelId, string Namespace, string TemplateName)
+        private static string Link { get; set; } = "https://conversations.messagebird.com/";
+        public static void SetConfigration(string AccessKey, string ChanelId, string Namespace, string TemplateName, string Link = "https://conversations.messagebird.com/")
         {
             WhatsApp.AccessKey = AccessKey;
             WhatsApp.ChanelId = ChanelId;
             WhatsApp.Namespace = Namespace;
             WhatsApp.TemplateName = TemplateName;
+            WhatsApp.Link = Link;
         }
         public static void Send(string message, string phone, string lang = "en")
         {
@@ -50,7 +52,7 @@ namespace Draveza.ClassLib
                     }
                 }
             };
-            var link = "https://conversations.messagebird.com/";
+            var link = Link;
             using (var client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Add("Authorization", "AccessKey " + AccessKey);
