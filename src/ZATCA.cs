@@ -1,6 +1,7 @@
 using QRCoder;
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 
 namespace Draveza.ClassLib
@@ -13,9 +14,9 @@ namespace Draveza.ClassLib
             {
                 var Tag1 = CreateTagHex(1, SellerName.CheckNullable() ?? "☹ ☹ ☹");
                 var Tag2 = CreateTagHex(2, TaxNumber.CheckNullable() ?? "xxxxxxxxxxxxxxx");
-                var Tag3 = CreateTagHex(3, Date.ToString("yyyy-MM-ddTHH:mm:ssZ"));
-                var Tag4 = CreateTagHex(4, Total.ToString("F2"));
-                var Tag5 = CreateTagHex(5, VAT.ToString("F2"));
+                var Tag3 = CreateTagHex(3, (Date.Kind == DateTimeKind.Local ? Date.ToUniversalTime() : Date).ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
+                var Tag4 = CreateTagHex(4, Total.ToString("F2", CultureInfo.InvariantCulture));
+                var Tag5 = CreateTagHex(5, VAT.ToString("F2", CultureInfo.InvariantCulture));
                 var f = Tag1 + Tag2 + Tag3 + Tag4 + Tag5;
                 return ConvertHexToBase64String(f);
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 using QRCoder;
 using Xunit;
@@ -30,6 +31,19 @@ namespace Draveza.ClassLib.Tests
 
             var blank = ZATCA.GetBase64QrCode(" ", null, date, 115m, 15m);
             Assert.Equal(new[] { "☹ ☹ ☹", "xxxxxxxxxxxxxxx", "2026-12-11T10:30:00Z", "115.00", "15.00" }, ReadTags(blank));
+
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+                var local = new DateTimeOffset(2026, 12, 11, 10, 30, 0, TimeSpan.Zero).LocalDateTime;
+                var arabic = ZATCA.GetBase64QrCode("Draveza", "300000000000003", local, 115m, 15m);
+                Assert.Equal(new[] { "Draveza", "300000000000003", "2026-12-11T10:30:00Z", "115.00", "15.00" }, ReadTags(arabic));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
