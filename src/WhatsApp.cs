@@ -52,16 +52,14 @@ namespace Draveza.ClassLib
                     }
                 }
             };
-            var link = Link;
             using (var client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Add("Authorization", "AccessKey " + AccessKey);
                 var content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
-                client.BaseAddress = new Uri(link);
+                client.BaseAddress = new Uri(Link);
                 var response = await client.PostAsync("v1/send", content);
                 response.EnsureSuccessStatusCode();
-                var result = await response.Content.ReadAsStringAsync();
-                return result;
+                return await response.Content.ReadAsStringAsync();
             }
         }
     }

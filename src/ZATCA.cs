@@ -17,8 +17,7 @@ namespace Draveza.ClassLib
                 var Tag3 = CreateTagHex(3, (Date.Kind == DateTimeKind.Local ? Date.ToUniversalTime() : Date).ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
                 var Tag4 = CreateTagHex(4, Total.ToString("F2", CultureInfo.InvariantCulture));
                 var Tag5 = CreateTagHex(5, VAT.ToString("F2", CultureInfo.InvariantCulture));
-                var f = Tag1 + Tag2 + Tag3 + Tag4 + Tag5;
-                return ConvertHexToBase64String(f);
+                return ConvertHexToBase64String(Tag1 + Tag2 + Tag3 + Tag4 + Tag5);
             }
             catch (Exception ex)
             {
