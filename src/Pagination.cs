@@ -20,7 +20,7 @@ namespace Draveza.ClassLib
             result.CurrentPage = page;
             result.PageSize = pageSize;
             result.RowCount = query.Count();
-            var pageCount = (double)((decimal)result.RowCount).SafeDivision((decimal)pageSize);
+            var pageCount = (double)((decimal)result.RowCount).SafeDivision(pageSize);
             result.PageCount = (int)Math.Ceiling(pageCount);
             var skip = (page - 1) * pageSize;
             result.Results = query.Skip(skip).Take(pageSize).ToList();
@@ -33,7 +33,7 @@ namespace Draveza.ClassLib
             result.CurrentPage = page;
             result.PageSize = pageSize;
             result.RowCount = query.Count;
-            var pageCount = (double)((decimal)result.RowCount).SafeDivision((decimal)pageSize);
+            var pageCount = (double)((decimal)result.RowCount).SafeDivision(pageSize);
             result.PageCount = (int)Math.Ceiling(pageCount);
             var skip = (page - 1) * pageSize;
             result.Results = query.Skip(skip).Take(pageSize).ToList();
@@ -68,7 +68,7 @@ namespace Draveza.ClassLib
             {
                 if (currentPage == 2)
                 {
-                    endIndex = 5;
+                    endIndex = pagerSpan;
                 }
                 else
                 {
